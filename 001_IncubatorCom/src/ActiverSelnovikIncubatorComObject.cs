@@ -27,6 +27,15 @@ namespace IncubatorCom
 
     }
 
+    //defines the events a COM client can sink; Com raises none yet
+    [
+        Guid("FED7860A-0E8D-445C-B2FD-7FD3FEE02DA6"),
+        InterfaceType(ComInterfaceType.InterfaceIsIDispatch)
+    ]
+    public interface SelnovikIncubatorEvents
+    {
+    }
+
         //
         // This Com Object abstracts the communication via the standard USB <--> IC 2 - Interface
         //
@@ -43,7 +52,7 @@ namespace IncubatorCom
         Guid("4032AEE2-5276-4a13-BB60-31D7028EF20E"),        
         ComSourceInterfaces(typeof(SelnovikIncubatorEvents))
     ]
-    public class Com
+    public class Com : SelnovikIncubatorInterface
     {
      
         //
