@@ -212,6 +212,7 @@ public partial class FormUSBdll : Form
         byte timeoutScanCnt;
         byte nrOfMasterInc;
         byte floorScan;
+        byte portScan;
         private System.Windows.Forms.Timer timerComPortScan;
         private CheckBox cbHex;
         private System.Windows.Forms.Timer timerSendEnable;
@@ -2051,6 +2052,7 @@ private Button bLSShow;
                 hasShakeBeenOddClicked = false;
                 string command = "ASE0";
                 timerSimpleReply.Enabled = true;
+                tBox = (int)BClicked.bSEND;     // a single command: its reply must not step the last sequence
                 MsgLength = Convert.ToByte(command.Length);
                  char[] commandChar = new char[128];
                 command.CopyTo(0, commandChar, 0, command.Length);
@@ -2099,6 +2101,7 @@ private Button bLSShow;
                 hasHeatBeenOddClicked = false;
                 string command = "SHE0";
                 timerSimpleReply.Enabled = true;
+                tBox = (int)BClicked.bSEND;     // a single command: its reply must not step the last sequence
                 MsgLength = Convert.ToByte(command.Length);
                 char[] commandChar = new char[128];
                 command.CopyTo(0, commandChar, 0, command.Length);
@@ -2238,6 +2241,40 @@ private Button bLSShow;
             lError.ForeColor = System.Drawing.Color.DarkMagenta;
             lError.Text = errstr;
         }
+    }
+
+    /// <summary>
+    /// Loads a batch file, or with Upload checked an Intel hex file, into batchFileLines and starts
+    /// timerBatchMode, which plays it line by line. A cancelled dialog changes nothing.
+    /// </summary>
+    private void bOpenBatchFile_Click(object sender, EventArgs e)
+    {
+        OpenFileDialog fileDialog = openBatchFile;
+        if (cUpload.Checked == true)
+            fileDialog = openFlashFile;
+        if (fileDialog.ShowDialog(this) != DialogResult.OK)
+            return;
+
+        string[] lines = File.ReadAllLines(fileDialog.FileName);
+        // batchFileLines holds 2000 lines; the rest of a longer file is not played.
+        nrOfBatchFileLines = Math.Min(lines.Length, batchFileLines.Length);
+        Array.Copy(lines, batchFileLines, nrOfBatchFileLines);
+
+        batchFileLine = 0;
+        cntLoops = nrOfLoops = loopBeginLine = 0;
+        cntDelayInMs = delayInMs = 0;
+        timeoutCnt = 0;
+        timeoutCntMax = 1;                  // 1000 ticks without a reply, then the line is sent again
+        if (cUpload.Checked == true)
+        {
+            progressUpload.Minimum = 0;
+            progressUpload.Maximum = nrOfBatchFileLines;
+            progressUpload.Step = 1;
+            progressUpload.Value = 0;
+        }
+        tBox = (int)BClicked.bBatch;
+        recOK = true;
+        timerBatchMode.Enabled = true;
     }
 
     /// <summary>
@@ -3255,8 +3292,8 @@ private Button bLSShow;
         {
             newTabs[a] = new MyIncShakers();
         }
-        // a is already 5 after the loop above, so port names are stored from index 5 and
-        // nrOfSerialPorts is 5 plus the number of ports.
+        // a is 5 after the loop above; the port names start at index 0.
+        a = 0;
         foreach (string s in comport2.GetPortNames())
         {
             serialPortNames[a] = s;
@@ -3273,6 +3310,112 @@ private Button bLSShow;
         comport2.comport.BaudRate = 19200;
        
         ComPortScanState = timeoutScanCnt = nrOfMasterInc = floorScan = 0;
+    }
+
+    /// <summary>
+    /// Scan state machine behind bInitComPorts, every 10 ms: opens each listed port with comport2,
+    /// asks floors 0 to 5 with RFV (device ID of the first tab) and keeps each floor that answers
+    /// "Msg OK". States: 0 start, 1 open the next port, 2 send, 3 wait for the reply, 4 close the
+    /// port, 5 report and hand back to timerISR.
+    /// </summary>
+    private void timerComPortScan_Tick(object sender, EventArgs e)
+    {
+        switch (ComPortScanState)
+        {
+            case 0:
+                portScan = 0;
+                ComPortScanState = 1;
+                break;
+            case 1:
+                if (portScan >= nrOfSerialPorts || nrOfMasterInc >= 5)
+                {
+                    ComPortScanState = 5;
+                    break;
+                }
+                try
+                {
+                    comport2.comport.PortName = serialPortNames[portScan];
+                    comport2.comport.Open();
+                }
+                catch
+                {
+                    portScan++;             // cannot be opened: skip it
+                    break;
+                }
+                floorScan = 0;
+                ComPortScanState = 2;
+                break;
+            case 2:
+                string command = "RFV";
+                char[] commandChar = new char[128];
+                command.CopyTo(0, commandChar, 0, command.Length);
+                for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
+                bytesISR = MsgLengthISR = 0;
+                timeoutScanCnt = 0;
+                ComPortScanState = 3;
+                if (cbChecksum.Checked == true)
+                    comport2.sendMsgconCS(instruction, (byte)command.Length, Byte.Parse(cmbDeviceID.Text), floorScan);
+                else
+                    comport2.sendMsg(instruction, (byte)command.Length, Byte.Parse(cmbDeviceID.Text), floorScan);
+                break;
+            case 3:
+                // The reply is complete at byte 96; the byte before it is the status.
+                for (int i = 1; i < MsgLengthISR && i < 1024; i++)
+                {
+                    if (bufferISR[i] == 96)
+                    {
+                        if (bufferISR[i - 1] == ' ')
+                        {
+                            string answer = "";
+                            for (int k = 1; k < i - 1; answer += (char)bufferISR[k], k++) ;
+                            IncTabs[nrOfMasterInc].SerialNumber[floorScan] = answer;
+                            IncTabs[nrOfMasterInc].NrOfFloors++;
+                        }
+                        floorScan++;
+                        ComPortScanState = (byte)(floorScan < 6 ? 2 : 4);
+                        return;
+                    }
+                }
+                // about 300 ms without a reply: nothing answers on this port
+                if (timeoutScanCnt++ > 30)
+                    ComPortScanState = 4;
+                break;
+            case 4:
+                comport2.closeCom();
+                if (IncTabs[nrOfMasterInc].NrOfFloors > 0)
+                {
+                    IncTabs[nrOfMasterInc].PortName = serialPortNames[portScan];
+                    IncTabs[nrOfMasterInc].DeviceID = Byte.Parse(cmbDeviceID.Text);
+                    nrOfMasterInc++;
+                }
+                portScan++;
+                ComPortScanState = 1;
+                break;
+            default:
+                ComboBox[] portNameBoxes = { cmbPortName, cmbPortName2, cmbPortName3, cmbPortName4, cmbPortName5 };
+                ComboBox[] deviceIDBoxes = { cmbDeviceID, cmbDeviceID2, cmbDeviceID3, cmbDeviceID4, cmbDeviceID5 };
+                if (nrOfMasterInc == 0)
+                    logWindow.Text += "No Incubator Shaker found\n";
+                for (int a = 0; a < nrOfMasterInc; a++)
+                {
+                    logWindow.Text += IncTabs[a].PortName + ": Device ID " + IncTabs[a].DeviceID + ", " + IncTabs[a].NrOfFloors + " floor(s)";
+                    for (int floor = 0; floor < 6; floor++)
+                        if (IncTabs[a].SerialNumber[floor] != null)
+                            logWindow.Text += ", T0" + floor + ": " + IncTabs[a].SerialNumber[floor];
+                    logWindow.Text += "\n";
+                    portNameBoxes[a].Text = IncTabs[a].PortName;
+                    deviceIDBoxes[a].Text = IncTabs[a].DeviceID.ToString();
+                }
+                if (nrOfMasterInc > 0) PortName = IncTabs[0].PortName;
+                if (nrOfMasterInc > 1) PortName2 = IncTabs[1].PortName;
+                if (nrOfMasterInc > 2) PortName3 = IncTabs[2].PortName;
+                if (nrOfMasterInc > 3) PortName4 = IncTabs[3].PortName;
+                if (nrOfMasterInc > 4) PortName5 = IncTabs[4].PortName;
+                bytesISR = MsgLengthISR = 0;
+                this.timerComPortScan.Enabled = false;
+                this.timerISR.Enabled = true;
+                break;
+        }
     }
 
     /// <summary>
