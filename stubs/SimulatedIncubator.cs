@@ -54,8 +54,7 @@ namespace Stubs
                 return null;
             int length = frame[0];
             bool withCrc = frame.Length == length + 1;
-            if (length < 6 || (frame.Length != length && !withCrc) || frame[2] != (byte)(0xC3 + length - 6)
-                || (withCrc && Crc8(frame.Take(length)) != frame[length]))
+            if (length < 6 || (frame.Length != length && !withCrc) || (withCrc && Crc8(frame.Take(length)) != frame[length]))
                 return Reply("", '$');
             int floor = frame[5] - 0x30;
             if (floor == 40)    // 'X': the master

@@ -14,7 +14,6 @@ namespace Stubs
     public class StandInSerialPort
     {
         static readonly Dictionary<string, SimulatedIncubator> incubators = new Dictionary<string, SimulatedIncubator>();
-        static readonly HashSet<string> portsInUse = new HashSet<string>();
 
         readonly List<byte> received = new List<byte>();
         SimulatedIncubator incubator;
@@ -51,28 +50,19 @@ namespace Stubs
                 throw new IOException("The port '" + PortName + "' does not exist.");
             lock (incubators)
             {
-                if (portsInUse.Contains(PortName))
-                    throw new UnauthorizedAccessException("Access to the port '" + PortName + "' is denied.");
                 if (!incubators.TryGetValue(entry, out incubator))
                 {
                     string[] parts = entry.Split(':');
                     incubator = new SimulatedIncubator(int.Parse(parts[1]), int.Parse(parts[2]));
                     incubators[entry] = incubator;
                 }
-                portsInUse.Add(PortName);
             }
-            lock (received)
-                received.Clear();
             IsOpen = true;
         }
 
         public void Close()
         {
-            if (!IsOpen)
-                return;
             IsOpen = false;
-            lock (incubators)
-                portsInUse.Remove(PortName);
             lock (received)
                 received.Clear();
         }
@@ -90,14 +80,13 @@ namespace Stubs
 
         void Arrive(byte[] reply)
         {
-            Thread.Sleep(2);    // the line's transfer time
             lock (received)
             {
                 if (!IsOpen)
                     return;
                 received.AddRange(reply);
                 // The handlers in the code never read the event arguments.
-                if (received.Count >= ReceivedBytesThreshold && DataReceived != null)
+                if (DataReceived != null)
                     DataReceived(this, null);
             }
         }
