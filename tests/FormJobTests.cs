@@ -195,13 +195,14 @@ namespace IncubatorShaker.Tests
         {
             using (FormDriver ui = new FormDriver("COM5:2:1 COM7:4:3"))
             {
-                ui.OpenPort1();
+                // port 2 before port 1, whose open creates the log file: the reply still shows
                 ui.SelectPort("cmbPortName2", "COM7");
                 ui.SetText("cmbDeviceID2", "4");
                 ui.SetText("cmbFloor2", "2");
                 ui.Click("bOpen2");
                 Assert.True(ui.Until(() => ui.Log.EndsWith("STANDIN INCUBATOR V1.0 ID4 FLOOR2")));
                 Assert.True(ui.Field<Button>("bSend2").Enabled);
+                ui.OpenPort1();
 
                 int before = ui.Log.Length;
                 ui.SetText("tBSend2", "RLR");

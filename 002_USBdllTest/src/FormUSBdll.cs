@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -230,6 +231,11 @@ private Button bLSShow;
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            components?.Dispose();      // the timers and the tray icon
+            myStreamWriter?.Close();    // writes out the rest of the log
+        }
     	base.Dispose(disposing);       
     }
         
@@ -1720,6 +1726,8 @@ private Button bLSShow;
         if (recOK == false)
         {
             MessageBox.Show("I am busy");
+            timerLichtSchrTest.Enabled = TimerLSTwasOn;     // nothing was sent: the paused poll goes on
+            TimerLSTwasOn = false;
         }
         else
         { 
@@ -1808,6 +1816,7 @@ private Button bLSShow;
             // in the same minute overwrites the earlier file.
             fname = fname + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + "_" + DateTime.Now.Hour + "h" + DateTime.Now.Minute;
              fname+=(".txt");
+            myStreamWriter?.Close();        // the log of the previous open
             myStreamWriter = File.CreateText(fname);
             fname = "Selnovik Incubator logfile ";
             fname += DateTime.Now;
@@ -1871,12 +1880,13 @@ private Button bLSShow;
     }
 
     /// <summary>
-    /// Refills the list from the ports present now and keeps the typed text as the port used by the
-    /// next open.
+    /// Keeps the chosen text as the port used by the next open, then refills the list from the ports
+    /// present now.
     /// </summary>
     private void cmbPortName_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
+            PortName = (string)this.cmbPortName.Text;     // the choice, before Clear resets the selection
             cmbPortName.Items.Clear();
             string s;
             foreach (string s2 in this.comport.GetPortNames())
@@ -1885,7 +1895,6 @@ private Button bLSShow;
                 this.cmbPortName.Items.Add(s);
             }
             cmbPortName.FormatString.IsNormalized();
-            PortName = (string)this.cmbPortName.Text;
         }
     }
 
@@ -1930,7 +1939,7 @@ private Button bLSShow;
             default: errstr = "unexpected errorcode"; recOK = false;break;
         }
         lError.Text = errstr;
-        myStreamWriter.Write(errstr + ", ");
+        myStreamWriter?.Write(errstr + ", ");      // null until port 1 is opened
         
     }
 
@@ -2213,8 +2222,6 @@ private Button bLSShow;
             str3 = System.DateTime.Now.TimeOfDay + ", ";
             myStreamWriter.Write(str3 + command+ ", ");
             for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
-           str3 = System.DateTime.Now.TimeOfDay + ", ";
-            myStreamWriter.Write(str3 + command + ", ");
             if(cbChecksum.Checked==true)
             comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
             else
@@ -2479,6 +2486,7 @@ private Button bLSShow;
     /// Runs every 10 ms on the UI thread. A reply is complete when byte value 96 is seen; the byte
     /// before it is the status code passed to errorHandler.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void timerISR_Tick(object sender, EventArgs e)
     {
         bool AllOkFlag = false;
@@ -2499,10 +2507,9 @@ private Button bLSShow;
         {
             for (int i = bytesToProcess; i < MsgLengthISR; ++i)
             {
-                if (i < 1024)
+                // Index 0 is the length byte, never the marker, and bufferISR[i - 1] must exist.
+                if (i > 0 && i < 1024)
                 {
-                    // This reads bufferISR[i - 1], so a marker at index 0 would read index -1; the
-                    // empty catch below swallows that exception.
                     if (bufferISR[i] == 96)
                     {
                             recOK = true;
@@ -2527,8 +2534,8 @@ private Button bLSShow;
             // become returnStr.
             for (int i = 1; i < MsgLengthISR-3; returnStr += (char)bufferISR[i], i++) ;
             
-            myStreamWriter.Write(returnStr + "\r\n");
-            myStreamWriter.Flush();
+            myStreamWriter?.Write(returnStr + "\r\n");
+            myStreamWriter?.Flush();
             // Dispatches on the sequence that sent the command. Incrementing nrofrax here lets
             // timerPollCom send the next cell of the sCommands row.
             switch (tBox)
@@ -2786,8 +2793,10 @@ private Button bLSShow;
 
     /// <summary>
     /// Runs on a serial port worker thread, not the UI thread. It appends at offset MsgLengthISR in
-    /// the shared buffer that the UI timers read and reset.
+    /// the shared buffer that the UI timers read and reset; the receive handlers, timerISR and
+    /// timerLichtSchrTest are synchronized, so only one of them works on the buffer at a time.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     void port_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
     {
         if (comport.comport.IsOpen == true)
@@ -2802,6 +2811,7 @@ private Button bLSShow;
 
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     void port_DataReceived2(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
     {
         if (comport2.comport.IsOpen == true)
@@ -2815,6 +2825,7 @@ private Button bLSShow;
 
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     void port_DataReceived3(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
     {
         if (comport3.comport.IsOpen == true)
@@ -2827,6 +2838,7 @@ private Button bLSShow;
         CntRecISR = 0;
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     void port_DataReceived4(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
     {
         if (comport4.comport.IsOpen == true)
@@ -2839,6 +2851,7 @@ private Button bLSShow;
         CntRecISR = 0;
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     void port_DataReceived5(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
     {
         if (comport5.comport.IsOpen == true)
@@ -2853,7 +2866,7 @@ private Button bLSShow;
 
     /// <summary>
     /// Opens port 2 at 19200 baud and sends RFV at once. Without a checksum the floor is always 0.
-    /// A failed open is only reported, and the send buttons are enabled anyway.
+    /// A failed open is reported and nothing is sent.
     /// </summary>
     private void bOpen2_Click(object sender, EventArgs e)
     {
@@ -2874,6 +2887,7 @@ private Button bLSShow;
             catch
             {
                 MessageBox.Show("This Port does not exist or is already open");
+                return;
             }
 
             bSend2.Enabled = true;
@@ -2919,6 +2933,7 @@ private Button bLSShow;
             catch
             {
                 MessageBox.Show("This Port does not exist or is already open");
+                return;
             }
 
             bSend3.Enabled = true;
@@ -2964,6 +2979,7 @@ private Button bLSShow;
             catch
             {
                 MessageBox.Show("This Port does not exist or is already open");
+                return;
             }
 
             bSend4.Enabled = true;
@@ -3009,6 +3025,7 @@ private Button bLSShow;
             catch
             {
                 MessageBox.Show("This Port does not exist or is already open");
+                return;
             }
 
             bSend5.Enabled = true;
@@ -3037,6 +3054,7 @@ private Button bLSShow;
     private void cmbPortName2_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
+            PortName2 = (string)this.cmbPortName2.Text;     // the choice, before Clear resets the selection
             cmbPortName2.Items.Clear();
             string s;
             foreach (string s2 in this.comport2.GetPortNames())
@@ -3045,13 +3063,13 @@ private Button bLSShow;
                 this.cmbPortName2.Items.Add(s);
             }
             cmbPortName2.FormatString.IsNormalized();
-            PortName2 = (string)this.cmbPortName2.Text;
         }
     }
 
     private void cmbPortName3_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
+            PortName3 = (string)this.cmbPortName3.Text;     // the choice, before Clear resets the selection
             cmbPortName3.Items.Clear();
             string s;
             foreach (string s2 in this.comport3.GetPortNames())
@@ -3060,13 +3078,13 @@ private Button bLSShow;
                 this.cmbPortName3.Items.Add(s);
             }
             cmbPortName3.FormatString.IsNormalized();
-            PortName3 = (string)this.cmbPortName3.Text;
         }
     }
 
     private void cmbPortName4_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
+            PortName4 = (string)this.cmbPortName4.Text;     // the choice, before Clear resets the selection
             cmbPortName4.Items.Clear();
             string s;
             foreach (string s2 in this.comport4.GetPortNames())
@@ -3075,12 +3093,12 @@ private Button bLSShow;
                 this.cmbPortName4.Items.Add(s);
             }
             cmbPortName4.FormatString.IsNormalized();
-            PortName4 = (string)this.cmbPortName4.Text;
         }
     }
     private void cmbPortName5_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
+            PortName5 = (string)this.cmbPortName5.Text;     // the choice, before Clear resets the selection
             cmbPortName5.Items.Clear();
             string s;
             foreach (string s2 in this.comport5.GetPortNames())
@@ -3089,7 +3107,6 @@ private Button bLSShow;
                 this.cmbPortName5.Items.Add(s);
             }
             cmbPortName5.FormatString.IsNormalized();
-            PortName5 = (string)this.cmbPortName5.Text;
         }
     }
     private void bClose2_Click(object sender, EventArgs e)
@@ -3462,6 +3479,7 @@ private Button bLSShow;
     /// Polls the light barrier with RLR whenever no reply is pending. A payload containing '1'
     /// shows red and '-', anything else shows green and '+'.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void timerLichtSchrTest_Tick(object sender, EventArgs e)
     {
         bool AllOkFlag = false;
@@ -3476,7 +3494,7 @@ private Button bLSShow;
 
             for (int i = bytesToProcess; i < MsgLengthISR; ++i)
             {
-                if (i < 1024)
+                if (i > 0 && i < 1024)
                 {
                     if (bufferISR[i] == 96)
                     {
