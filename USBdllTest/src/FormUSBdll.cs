@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.Linq;
 
 namespace USBdllTest
 {
@@ -1700,12 +1699,8 @@ private Button bLSShow;
     private void InitGUI()
     {
         cmbPortName.Items.Clear();
-        string s;
-        foreach (string s2 in System.IO.Ports.SerialPort.GetPortNames())
-        {
-            s = s2;
+        foreach (string s in System.IO.Ports.SerialPort.GetPortNames())
             cmbPortName.Items.Add(s);
-        }
     }
 
     /// <summary>
@@ -1874,7 +1869,7 @@ private Button bLSShow;
         Byte[] buffer = new Byte[s.Length / 2];
         for (int i = 0; i < s.Length; i += 2)
         {
-            buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+            buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
         }
         return buffer;
     }
@@ -1886,14 +1881,10 @@ private Button bLSShow;
     private void cmbPortName_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
-            PortName = (string)this.cmbPortName.Text;     // the choice, before Clear resets the selection
+            PortName = this.cmbPortName.Text;     // the choice, before Clear resets the selection
             cmbPortName.Items.Clear();
-            string s;
-            foreach (string s2 in this.comport.GetPortNames())
-            {
-                s = s2;
+            foreach (string s in this.comport.GetPortNames())
                 this.cmbPortName.Items.Add(s);
-            }
             cmbPortName.FormatString.IsNormalized();
         }
     }
@@ -2338,14 +2329,14 @@ private Button bLSShow;
                 recOK = true;
                 switch (commandChar[5])
                 {
-                    case (char)'B':
+                    case 'B':
                         batchFileLines[batchFileLine].CopyTo(7, loopdigit, 0, 4);
                         // Four ASCII digits at positions 7..10 are read as a decimal number, e.g.
                         // "0012" gives 12.
                         nrOfLoops = loopdigit[3] - 48 + (loopdigit[2] - 48) * 10 + (loopdigit[1] - 48) * 100 + (loopdigit[0] - 48) * 1000;
                         loopBeginLine = batchFileLine;
                         break;
-                    case (char)'E':
+                    case 'E':
                         // E jumps back to the B line, and the increment below resumes just after
                         // it. With a count of 3, the loop body runs three times.
                         cntLoops++;
@@ -2358,14 +2349,14 @@ private Button bLSShow;
                             cntLoops = 0;
                         }
                         break;
-                    case (char)'G':
+                    case 'G':
                         // G takes a single digit at position 7 as the new floor for the following
                         // commands.
                         batchFileLines[batchFileLine].CopyTo(7, loopdigit, 0, 1);
                         cmbFloor.Text = "";
                         cmbFloor.Text += loopdigit[0];
                         break;
-                    case (char)'Y':
+                    case 'Y':
                         batchFileLines[batchFileLine].CopyTo(7, loopdigit, 0, 4);
                         // Y repeats its own line once per 100 ms tick until the count is reached,
                         // so an operand of 0010 waits about 1 s. delayInMs is read only once per
@@ -2385,10 +2376,10 @@ private Button bLSShow;
                             delayInMs = 0;
                         }
                         break;
-                    case (char)'L':
+                    case 'L':
                         logWindow.Text += '\n';
                         break;
-                    case (char)'R':
+                    case 'R':
                         logWindow.Clear();
                         break;
                     default:
@@ -2405,9 +2396,9 @@ private Button bLSShow;
                 // Lines starting with 'H' while radioC is checked always go out without a
                 // checksum, whatever cbChecksum says.
                 if (cbChecksum.Checked == false || (commandChar[0] == 'H' && radioC.Checked == true))
-                    comport.sendMsg(instruction, MsgLength, Byte.Parse((string)cmbDeviceID.Text), Byte.Parse((string)cmbFloor.Text));
+                    comport.sendMsg(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
                 else
-                    comport.sendMsgconCS(instruction, MsgLength, Byte.Parse((string)cmbDeviceID.Text), Byte.Parse((string)cmbFloor.Text));
+                    comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
 
             }
             // Advances past the line just handled. The decrements above rely on this increment to
@@ -3054,14 +3045,10 @@ private Button bLSShow;
     private void cmbPortName2_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
-            PortName2 = (string)this.cmbPortName2.Text;     // the choice, before Clear resets the selection
+            PortName2 = this.cmbPortName2.Text;     // the choice, before Clear resets the selection
             cmbPortName2.Items.Clear();
-            string s;
-            foreach (string s2 in this.comport2.GetPortNames())
-            {
-                s = s2;
+            foreach (string s in this.comport2.GetPortNames())
                 this.cmbPortName2.Items.Add(s);
-            }
             cmbPortName2.FormatString.IsNormalized();
         }
     }
@@ -3069,14 +3056,10 @@ private Button bLSShow;
     private void cmbPortName3_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
-            PortName3 = (string)this.cmbPortName3.Text;     // the choice, before Clear resets the selection
+            PortName3 = this.cmbPortName3.Text;     // the choice, before Clear resets the selection
             cmbPortName3.Items.Clear();
-            string s;
-            foreach (string s2 in this.comport3.GetPortNames())
-            {
-                s = s2;
+            foreach (string s in this.comport3.GetPortNames())
                 this.cmbPortName3.Items.Add(s);
-            }
             cmbPortName3.FormatString.IsNormalized();
         }
     }
@@ -3084,28 +3067,20 @@ private Button bLSShow;
     private void cmbPortName4_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
-            PortName4 = (string)this.cmbPortName4.Text;     // the choice, before Clear resets the selection
+            PortName4 = this.cmbPortName4.Text;     // the choice, before Clear resets the selection
             cmbPortName4.Items.Clear();
-            string s;
-            foreach (string s2 in this.comport4.GetPortNames())
-            {
-                s = s2;
+            foreach (string s in this.comport4.GetPortNames())
                 this.cmbPortName4.Items.Add(s);
-            }
             cmbPortName4.FormatString.IsNormalized();
         }
     }
     private void cmbPortName5_SelectedIndexChanged(object sender, EventArgs e)
     {
         {
-            PortName5 = (string)this.cmbPortName5.Text;     // the choice, before Clear resets the selection
+            PortName5 = this.cmbPortName5.Text;     // the choice, before Clear resets the selection
             cmbPortName5.Items.Clear();
-            string s;
-            foreach (string s2 in this.comport5.GetPortNames())
-            {
-                s = s2;
+            foreach (string s in this.comport5.GetPortNames())
                 this.cmbPortName5.Items.Add(s);
-            }
             cmbPortName5.FormatString.IsNormalized();
         }
     }
