@@ -42,7 +42,7 @@ public partial class FormUSBdll : Form
     private bool recOK;
     private OpenFileDialog openFlashFile;
     private TextBox textCommand;
-    private int tBox;
+    private int lastClicked;
     private System.ComponentModel.IContainer components;
     private ComboBox cmbPortName;
     private Label lComport;
@@ -73,7 +73,7 @@ public partial class FormUSBdll : Form
     private TextBox textBAmplitude;
     private TextBox textBXAxis;
     private System.Windows.Forms.Timer timerPollCom;
-    private int     nrofrax;
+    private int     pollStep;
     private int timeoutCnt;
     private string PortName;
     private string PortName2;
@@ -100,8 +100,8 @@ public partial class FormUSBdll : Form
     private RadioButton radioS;
     private CheckBox cbChecksum;
     /// <summary>
-    /// Command table for timerPollCom. The row is tBox and the column is nrofrax, the step count.
-    /// Each poll sequence sends one cell per reply and ends once nrofrax passes 5.
+    /// Command table for timerPollCom. The row is lastClicked and the column is pollStep, the step
+    /// count. Each poll sequence sends one cell per reply and ends once pollStep passes 5.
     /// </summary>
     private string[,] sCommands;
     public Com comport;
@@ -219,7 +219,7 @@ public partial class FormUSBdll : Form
         bool TimerLSTwasOn = false;
         private CheckBox cBT0X;
         private NotifyIcon notifyIcon1;
-        string str3;
+        string timeStamp;
         private PictureBox pictureBox1;
         private Button bLichtSchranke;
 private System.Windows.Forms.Timer timerLichtSchrTest;
@@ -1643,7 +1643,7 @@ private Button bLSShow;
     public FormUSBdll()
     {
         recOK = true;
-        nrofrax = 0;
+        pollStep = 0;
         timeoutCnt = 0;
         PortName = "COM5";
         PortName2 = "COM5";
@@ -1726,7 +1726,7 @@ private Button bLSShow;
         }
         else
         { 
-            tBox = (int)BClicked.bSEND;
+            lastClicked = (int)BClicked.bSEND;
 
            
             {
@@ -1740,8 +1740,8 @@ private Button bLSShow;
                if(cbChecksum.Checked==true)
                {
             logWindow.Text += " --> ";
-           str3 = System.DateTime.Now.TimeOfDay + ", ";
-            myStreamWriter.Write(str3 + textCommand.Text+", ");
+           timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+            myStreamWriter.Write(timeStamp + textCommand.Text+", ");
 
                    // With T0X checked, floor 40 is sent instead of the combo value.
                    if(cBT0X.Checked==true)
@@ -1823,7 +1823,7 @@ private Button bLSShow;
 
             recOK=true;
             // bOPENCOM makes timerISR append replies to the log window.
-            tBox = (int)BClicked.bOPENCOM;
+            lastClicked = (int)BClicked.bOPENCOM;
             timerBatchMode.Enabled = false;
             timerPollCom.Enabled = false;
             timerSimpleReply.Enabled = false;
@@ -1891,8 +1891,8 @@ private Button bLSShow;
 
     private void linkSELNOVIK_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        AboutSelnovik thing = new AboutSelnovik();
-        thing.Show(this);
+        AboutSelnovik aboutBox = new AboutSelnovik();
+        aboutBox.Show(this);
     }
 
     /// <summary>
@@ -1940,12 +1940,12 @@ private Button bLSShow;
     /// </summary>
     private void timerPollCom_Tick(object sender, EventArgs e)
     {
-        // A sequence ends when nrofrax passes 5. Cases below add 5 to nrofrax to jump out early
+        // A sequence ends when pollStep passes 5. Cases below add 5 to pollStep to jump out early
         // once their row has no more commands.
-        if(nrofrax > 5 && recOK == true)
+        if(pollStep > 5 && recOK == true)
         {
             timerPollCom.Enabled = false;
-            nrofrax = 0;
+            pollStep = 0;
         }
         else
         { 
@@ -1953,11 +1953,11 @@ private Button bLSShow;
         // recOK is released so the buttons work again.
         if(recOK==false && timeoutCnt++ > 200)//timeout from device
         {
-                    string errstr = "Timeout Communication PollCom, reset Device" + nrofrax;
+                    string errstr = "Timeout Communication PollCom, reset Device" + pollStep;
                     errstr+= "timeoutCnt: " + timeoutCnt;
                     timeoutCnt = 0;
                     timerPollCom.Enabled = false;
-                    nrofrax = 0;
+                    pollStep = 0;
                     recOK = true;
                     lError.ForeColor = System.Drawing.Color.Coral;
                     lError.Text = errstr;
@@ -1965,48 +1965,48 @@ private Button bLSShow;
         else if (recOK == true)
         {
             recOK = false;
-            string command=sCommands[tBox,nrofrax];
+            string command=sCommands[lastClicked,pollStep];
            
-            switch (tBox)
+            switch (lastClicked)
             {
                 // Shake row: SAX and SAY get the amplitude, SFX and SFY get the frequency, SPS
                 // gets 90, and ASE1 goes out unchanged.
                 case (int)BClicked.bSHAKE:
-                    if(nrofrax==0 || nrofrax==1)
+                    if(pollStep==0 || pollStep==1)
                     command+=textBAmplitude.Text;
-                    if(nrofrax == 2 || nrofrax == 3)
+                    if(pollStep == 2 || pollStep == 3)
                     command+=textBFrequ.Text;
-                    if(nrofrax == 4)
+                    if(pollStep == 4)
                     command+="90"; //phase Shift
                     break;
                 // Heat row: SMT gets 890 and STT gets the target temperature. At step 2, SHE1 is
-                // sent and nrofrax jumps to 7, which ends the sequence after its reply.
+                // sent and pollStep jumps to 7, which ends the sequence after its reply.
                 case (int)BClicked.bHEAT:
-                    if (nrofrax == 1)
+                    if (pollStep == 1)
                            command += textBTemp.Text;
-                    if (nrofrax == 0)
+                    if (pollStep == 0)
                         command += "890"; //GetMaxSlope
-                    if (nrofrax == 2)
-                        nrofrax += 5;
+                    if (pollStep == 2)
+                        pollStep += 5;
                     break;
 
-                // Used by bFREQU (row 4). After RFY1 at step 1, nrofrax becomes 6 so only two
+                // Used by bFREQU (row 4). After RFY1 at step 1, pollStep becomes 6 so only two
                 // commands go out.
                 default:
-                    if(nrofrax==1)
-                        nrofrax+=5;
+                    if(pollStep==1)
+                        pollStep+=5;
                     break;
                 // Drawer and temperature rows send three commands (steps 0..2) before the jump.
                 case (int)BClicked.bOPEN:
                 case (int)BClicked.bCLOSE:
                 case (int)BClicked.bTEMP:
-                    if (nrofrax == 2)
-                        nrofrax += 5;
+                    if (pollStep == 2)
+                        pollStep += 5;
                     break;
                 // Row 6 sends RFV through RFV25 (steps 0..5) before the jump.
                 case (int)BClicked.bOPENCOM:
-                    if (nrofrax == 5)
-                        nrofrax += 5;
+                    if (pollStep == 5)
+                        pollStep += 5;
                     break;
                     
             }
@@ -2020,8 +2020,8 @@ private Button bLSShow;
             // contents, so MsgLength must be set with each copy.
             for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
 
-            str3 = System.DateTime.Now.TimeOfDay + ", ";
-            myStreamWriter.Write(str3 +command+ ", ");
+            timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+            myStreamWriter.Write(timeStamp +command+ ", ");
             if (cbChecksum.Checked == true)
             {
 
@@ -2052,13 +2052,13 @@ private Button bLSShow;
                 hasShakeBeenOddClicked = false;
                 string command = "ASE0";
                 timerSimpleReply.Enabled = true;
-                tBox = (int)BClicked.bSEND;     // a single command: its reply must not step the last sequence
+                lastClicked = (int)BClicked.bSEND;     // one command: its reply steps no sequence
                 MsgLength = Convert.ToByte(command.Length);
                  char[] commandChar = new char[128];
                 command.CopyTo(0, commandChar, 0, command.Length);
                 for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
-                str3 = System.DateTime.Now.TimeOfDay + ", ";
-                myStreamWriter.Write(str3 + command + ", ");
+                timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+                myStreamWriter.Write(timeStamp + command + ", ");
                 if(cbChecksum.Checked==true)
                  comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
                 else
@@ -2071,7 +2071,7 @@ private Button bLSShow;
             {
                 hasShakeBeenOddClicked = true;
                 timerPollCom.Enabled = true;
-                tBox = (int)BClicked.bSHAKE;
+                lastClicked = (int)BClicked.bSHAKE;
                 
                 bShake.Text = "Stop Shaking";
                 bShake.ForeColor = Color.BlueViolet;
@@ -2101,12 +2101,12 @@ private Button bLSShow;
                 hasHeatBeenOddClicked = false;
                 string command = "SHE0";
                 timerSimpleReply.Enabled = true;
-                tBox = (int)BClicked.bSEND;     // a single command: its reply must not step the last sequence
+                lastClicked = (int)BClicked.bSEND;     // one command: its reply steps no sequence
                 MsgLength = Convert.ToByte(command.Length);
                 char[] commandChar = new char[128];
                 command.CopyTo(0, commandChar, 0, command.Length);
-                str3 = System.DateTime.Now.TimeOfDay + ", ";
-                myStreamWriter.Write(str3 + command + ", ");
+                timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+                myStreamWriter.Write(timeStamp + command + ", ");
                 for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
                 if(cbChecksum.Checked==true)
                 comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
@@ -2119,7 +2119,7 @@ private Button bLSShow;
             {
                 hasHeatBeenOddClicked = true;
                 timerPollCom.Enabled = true;
-                tBox = (int)BClicked.bHEAT;
+                lastClicked = (int)BClicked.bHEAT;
                 
                 bHeat.Text = "Stop Heating";
                 bHeat.ForeColor = Color.BlueViolet;
@@ -2142,7 +2142,7 @@ private Button bLSShow;
         else
         {
             timerPollCom.Enabled = true;
-            tBox = (int)BClicked.bFREQU;
+            lastClicked = (int)BClicked.bFREQU;
             timeoutCnt = 0;
             recOK = true;
         }
@@ -2157,7 +2157,7 @@ private Button bLSShow;
         else
         {
             timerPollCom.Enabled = true;
-            tBox = (int)BClicked.bTEMP;
+            lastClicked = (int)BClicked.bTEMP;
             timeoutCnt = 0;
             recOK = true;
         }
@@ -2173,7 +2173,7 @@ private Button bLSShow;
         else
         {
             timerPollCom.Enabled = true;
-            tBox = (int)BClicked.bOPEN;
+            lastClicked = (int)BClicked.bOPEN;
             timeoutCnt = 0;
             recOK = true;
         }
@@ -2188,7 +2188,7 @@ private Button bLSShow;
         else
         {
             timerPollCom.Enabled = true;
-            tBox = (int)BClicked.bCLOSE;
+            lastClicked = (int)BClicked.bCLOSE;
             timeoutCnt = 0;
             recOK = true;
         }
@@ -2196,7 +2196,7 @@ private Button bLSShow;
     }      
 
     /// <summary>
-    /// Sends REF directly. tBox = bREF makes timerISR decode the reply in ErrorFlags.
+    /// Sends REF directly. lastClicked = bREF makes timerISR decode the reply in ErrorFlags.
     /// </summary>
     private void bREF_Click(object sender, EventArgs e)
     {
@@ -2210,8 +2210,8 @@ private Button bLSShow;
             MsgLength = Convert.ToByte(command.Length);
             char[] commandChar = new char[128];
             command.CopyTo(0, commandChar, 0, command.Length);
-            str3 = System.DateTime.Now.TimeOfDay + ", ";
-            myStreamWriter.Write(str3 + command+ ", ");
+            timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+            myStreamWriter.Write(timeStamp + command+ ", ");
             for (int i = 0; i < command.Length; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
             if(cbChecksum.Checked==true)
             comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
@@ -2219,7 +2219,7 @@ private Button bLSShow;
                 comport.sendMsg(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), Byte.Parse(cmbFloor.Text));
             timeoutCnt = 0;
             recOK = true;
-            tBox = (int)BClicked.bREF;
+            lastClicked = (int)BClicked.bREF;
         }
     }
     
@@ -2231,10 +2231,10 @@ private Button bLSShow;
     {
         if(timeoutCnt++>100)
         {
-            string errstr = "Timeout Communication Simple"+nrofrax;
+            string errstr = "Timeout Communication Simple"+pollStep;
             timeoutCnt = 0;
             timerSimpleReply.Enabled = false;
-            nrofrax = 0;
+            pollStep = 0;
             recOK = true;
             lError.ForeColor = System.Drawing.Color.DarkMagenta;
             lError.Text = errstr;
@@ -2270,7 +2270,7 @@ private Button bLSShow;
             progressUpload.Step = 1;
             progressUpload.Value = 0;
         }
-        tBox = (int)BClicked.bBatch;
+        lastClicked = (int)BClicked.bBatch;
         recOK = true;
         timerBatchMode.Enabled = true;
     }
@@ -2391,8 +2391,8 @@ private Button bLSShow;
             else
             {
                 for (int i = 0; i < len; instruction[i] = Convert.ToByte(commandChar[i]), i++) ;
-                str3 = System.DateTime.Now.TimeOfDay + ", ";
-                myStreamWriter.Write(str3 + batchFileLines[batchFileLine] + ", ");
+                timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+                myStreamWriter.Write(timeStamp + batchFileLines[batchFileLine] + ", ");
                 // Lines starting with 'H' while radioC is checked always go out without a
                 // checksum, whatever cbChecksum says.
                 if (cbChecksum.Checked == false || (commandChar[0] == 'H' && radioC.Checked == true))
@@ -2430,7 +2430,7 @@ private Button bLSShow;
             }
             else
             {
-                tBox = (int)BClicked.bSEND;
+                lastClicked = (int)BClicked.bSEND;
 
                 {
                     string command = textCommand.Text;
@@ -2443,8 +2443,8 @@ private Button bLSShow;
                     if (cbChecksum.Checked == true)
                     {
                         logWindow.Text += " --> ";
-                        str3 = System.DateTime.Now.TimeOfDay + ", ";
-                        myStreamWriter.Write(str3 + textCommand.Text + ", ");
+                        timeStamp = System.DateTime.Now.TimeOfDay + ", ";
+                        myStreamWriter.Write(timeStamp + textCommand.Text + ", ");
                         if (cBT0X.Checked == true)
                             comport.sendMsgconCS(instruction, MsgLength, Byte.Parse(cmbDeviceID.Text), 40);
                         else
@@ -2527,49 +2527,49 @@ private Button bLSShow;
             
             myStreamWriter?.Write(returnStr + "\r\n");
             myStreamWriter?.Flush();
-            // Dispatches on the sequence that sent the command. Incrementing nrofrax here lets
+            // Dispatches on the sequence that sent the command. Incrementing pollStep here lets
             // timerPollCom send the next cell of the sCommands row.
-            switch (tBox)
+            switch (lastClicked)
             {
                 case (int)BClicked.bTEMP:
-                    // Temperature replies arrive in the order RAT1, RAT2, RAT3. nrofrax 0, 1 and 2
+                    // Temperature replies arrive in the order RAT1, RAT2, RAT3. pollStep 0, 1 and 2
                     // pick sensor 1, 2 and 3.
-                    if (nrofrax == 0)
+                    if (pollStep == 0)
                         textBSensor1.Text = "";
-                    if (nrofrax == 1)
+                    if (pollStep == 1)
                         textBSensor2.Text = "";
                     textBSensor3.Text = "";
-                    if (nrofrax == 0)
+                    if (pollStep == 0)
                         textBSensor1.Text += returnStr;
                     else
-                        if (nrofrax == 1)
+                        if (pollStep == 1)
                             textBSensor2.Text += returnStr;
                         else textBSensor3.Text += returnStr;
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bFREQU:
-                    if (nrofrax == 0)
+                    if (pollStep == 0)
                         textBXAxis.Text = "";
                     textBYAxis.Text = "";
-                    if (nrofrax == 0)
+                    if (pollStep == 0)
                         textBXAxis.Text += returnStr;
                     else textBYAxis.Text += returnStr;
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bREF:
                     ErrorFlags(returnStr);
                     break;
                 case (int)BClicked.bOPEN:
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bCLOSE:
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bSHAKE:
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bHEAT:
-                    nrofrax++;
+                    pollStep++;
                     break;
                 case (int)BClicked.bBatch:
                     if (cUpload.Checked)
@@ -2897,7 +2897,7 @@ private Button bLSShow;
             comport2.sendMsg(instruction, 3, Byte.Parse(cmbDeviceID2.Text), 0);
 
             recOK = true;
-            tBox = (int)BClicked.bOPENCOM;
+            lastClicked = (int)BClicked.bOPENCOM;
             timerBatchMode.Enabled = false;
             timerPollCom.Enabled = false;
             timerSimpleReply.Enabled = false;
@@ -2943,7 +2943,7 @@ private Button bLSShow;
                 comport3.sendMsg(instruction, 3, Byte.Parse(cmbDeviceID3.Text), 0);
 
             recOK = true;
-            tBox = (int)BClicked.bOPENCOM;
+            lastClicked = (int)BClicked.bOPENCOM;
             timerBatchMode.Enabled = false;
             timerPollCom.Enabled = false;
             timerSimpleReply.Enabled = false;
@@ -2989,7 +2989,7 @@ private Button bLSShow;
             comport4.sendMsg(instruction, 3, Byte.Parse(cmbDeviceID4.Text), 0);
 
             recOK = true;
-            tBox = (int)BClicked.bOPENCOM;
+            lastClicked = (int)BClicked.bOPENCOM;
             timerBatchMode.Enabled = false;
             timerPollCom.Enabled = false;
             timerSimpleReply.Enabled = false;
@@ -3035,7 +3035,7 @@ private Button bLSShow;
             comport5.sendMsg(instruction, 3, Byte.Parse(cmbDeviceID5.Text), 0);
 
             recOK = true;
-            tBox = (int)BClicked.bOPENCOM;
+            lastClicked = (int)BClicked.bOPENCOM;
             timerBatchMode.Enabled = false;
             timerPollCom.Enabled = false;
             timerSimpleReply.Enabled = false;
@@ -3148,7 +3148,7 @@ private Button bLSShow;
         }
         else
         {
-            tBox = (int)BClicked.bSEND;
+            lastClicked = (int)BClicked.bSEND;
 
             {
                 string command = tBSend2.Text;
@@ -3181,7 +3181,7 @@ private Button bLSShow;
         }
         else
         {
-            tBox = (int)BClicked.bSEND;
+            lastClicked = (int)BClicked.bSEND;
 
             {
                 string command = tBSend3.Text;
@@ -3214,7 +3214,7 @@ private Button bLSShow;
         }
         else
         {
-            tBox = (int)BClicked.bSEND;
+            lastClicked = (int)BClicked.bSEND;
 
             {
                 string command = tBSend4.Text;
@@ -3247,7 +3247,7 @@ private Button bLSShow;
         }
         else
         {
-            tBox = (int)BClicked.bSEND;
+            lastClicked = (int)BClicked.bSEND;
 
             {
                 string command = tBSend5.Text;
