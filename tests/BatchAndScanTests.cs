@@ -4,11 +4,11 @@ using Xunit;
 
 namespace IncubatorShaker.Tests
 {
-    // Open Batch File (J10) and Find Incubator Shakers @ Com Ports (J12)
+    // Open Batch File and Find Incubator Shakers @ Com Ports
     public class BatchAndScanTests
     {
         [Fact]
-        public void J10_BatchFilePlaysEveryLineWithLoopAndFloorChange()
+        public void BatchFilePlaysEveryLineWithLoopAndFloorChange()
         {
             using (FormDriver ui = new FormDriver("COM5:2:2"))
             {
@@ -23,7 +23,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J10_UnknownControlLineShowsItsMessageAndACancelChangesNothing()
+        public void UnknownControlLineShowsItsMessageAndACancelChangesNothing()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -41,7 +41,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J10_UploadRunsTheProgressBarToItsEnd()
+        public void UploadRunsTheProgressBarToItsEnd()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -62,7 +62,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J12_ScanFindsTheIncubatorsAndSetsTheTabs()
+        public void ScanFindsTheIncubatorsAndSetsTheTabs()
         {
             // COM9 holds device 4; the scan asks for device 2, the first tab's ID
             using (FormDriver ui = new FormDriver("COM5:2:1 COM7:2:3 COM9:4:1"))

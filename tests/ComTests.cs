@@ -7,7 +7,7 @@ using Xunit;
 
 namespace IncubatorShaker.Tests
 {
-    // The COM object (J16) and the frames that both Com classes write.
+    // The COM object and the frames that both Com classes write.
     public class ComTests
     {
         // RFV to device 2, floor 0: length 6+3, '2', 0xC3+3, 'T', '0', '0', "RFV", CRC (seed 0xA1)
@@ -26,7 +26,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J16_ComClientOpensSendsReadsAndCloses()
+        public void ComClientOpensSendsReadsAndCloses()
         {
             Environment.SetEnvironmentVariable("STANDIN_PORTS", "COM5:2:1");
             SelnovikIncubatorInterface incubator = new Com();

@@ -14,7 +14,7 @@ namespace IncubatorShaker.Tests
     public class FormJobTests
     {
         [Fact]
-        public void J01_StartShowsTheMainWindowWithFiveTabs()
+        public void StartShowsTheMainWindowWithFiveTabs()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -27,7 +27,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J02_OpenAndClosePort1WritesTheLogFile()
+        public void OpenAndClosePort1WritesTheLogFile()
         {
             using (FormDriver ui = new FormDriver("COM7:2:1"))
             {
@@ -57,7 +57,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J03_FreeCommandShowsTheReplyAndItsStatus()
+        public void FreeCommandShowsTheReplyAndItsStatus()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -91,7 +91,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J04_DrawerSequencesOpenAndCloseTheDrawer()
+        public void DrawerSequencesOpenAndCloseTheDrawer()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -104,7 +104,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J05_ShakeStartsAndStopsTheShaker()
+        public void ShakeStartsAndStopsTheShaker()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -125,7 +125,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J06_HeatStartsAndStopsTheHeater()
+        public void HeatStartsAndStopsTheHeater()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -144,7 +144,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J07_ReadFrequenciesFillsTheXAndYAxis()
+        public void ReadFrequenciesFillsTheXAndYAxis()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -160,7 +160,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J08_ReadTemperaturesFillsTheThreeSensors()
+        public void ReadTemperaturesFillsTheThreeSensors()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -171,7 +171,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J09_ReportErrorFlagsDecodesTheDeviceFlags()
+        public void ReportErrorFlagsDecodesTheDeviceFlags()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -191,7 +191,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J11_Port2OpensSendsAndCloses()
+        public void Port2OpensSendsAndCloses()
         {
             using (FormDriver ui = new FormDriver("COM5:2:1 COM7:4:3"))
             {
@@ -217,7 +217,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J13_LightBarrierShowsTheDrawerState()
+        public void LightBarrierShowsTheDrawerState()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -241,7 +241,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J14_TheLinkOpensTheAboutBox()
+        public void TheLinkOpensTheAboutBox()
         {
             using (FormDriver ui = new FormDriver())
             {
@@ -257,7 +257,7 @@ namespace IncubatorShaker.Tests
         }
 
         [Fact]
-        public void J15_NoAnswerTimesOutAndReleasesTheButtons()
+        public void NoAnswerTimesOutAndReleasesTheButtons()
         {
             using (FormDriver ui = new FormDriver())
             {
